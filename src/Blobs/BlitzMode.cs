@@ -40,15 +40,15 @@ namespace Blobs
             timeLeft = staringTime;
             if (diffuclty == Diffuclty.Easy)
             {
-                gameModeID = (int)GameModeID.Blitz_Easy;
+                gameModeID = (int)Blobs.GameModeID.Blitz_Easy;
             }
             else if (diffuclty == Diffuclty.Medium)
             {
-                gameModeID = (int)GameModeID.Blitz_Medium;
+                gameModeID = (int)Blobs.GameModeID.Blitz_Medium;
             }
             else if (diffuclty == Diffuclty.Hard)
             {
-                gameModeID = (int)GameModeID.Blitz_Hard;
+                gameModeID = (int)Blobs.GameModeID.Blitz_Hard;
             }
         }
 

@@ -390,7 +390,5 @@ namespace Blobs
 		}
 	}
 	
-	public enum GemType {APPLE, BROCCOLI, RASPBERRY, BLUEBERRY, FIRE, ICE, KERNEL, BOMB, SPECIAL, NONE, DEATH};
-	
 	public enum SpecialType {TIMESTOPPED, NONE};
 }

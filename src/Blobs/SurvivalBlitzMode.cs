@@ -31,15 +31,15 @@ namespace Blobs
 
             if (diffuclty == Diffuclty.Easy)
             {
-                gameModeID = (int)GameModeID.Blitz_Survival_Easy;
+                gameModeID = (int)Blobs.GameModeID.Blitz_Survival_Easy;
             }
             else if (diffuclty == Diffuclty.Medium)
             {
-                gameModeID = (int)GameModeID.Blitz_Survival_Medium;
+                gameModeID = (int)Blobs.GameModeID.Blitz_Survival_Medium;
             }
             else if (diffuclty == Diffuclty.Hard)
             {
-                gameModeID = (int)GameModeID.Blitz_Survival_Hard;
+                gameModeID = (int)Blobs.GameModeID.Blitz_Survival_Hard;
             }         
         }
     }

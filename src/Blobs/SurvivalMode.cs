@@ -32,15 +32,15 @@ namespace Blobs
 
             if (diffuclty == Diffuclty.Easy)
             {
-                gameModeID = (int)GameModeID.Survival_Easy;
+                gameModeID = (int)Blobs.GameModeID.Survival_Easy;
             }
             else if (diffuclty == Diffuclty.Medium)
             {
-                gameModeID = (int)GameModeID.Survival_Medium;
+                gameModeID = (int)Blobs.GameModeID.Survival_Medium;
             }
             else if (diffuclty == Diffuclty.Hard)
             {
-                gameModeID = (int)GameModeID.Survival_Hard;
+                gameModeID = (int)Blobs.GameModeID.Survival_Hard;
             }         
         }
     }

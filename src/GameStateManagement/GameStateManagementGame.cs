@@ -41,6 +41,8 @@ namespace GameStateManagement
       int screenHeight = GraphicsContext.ScreenSizes[0].Height;
       Content.RootDirectory = "Content";
       graphics = new GraphicsDeviceManager(this);
+      graphics.PreferredBackBufferWidth = screenWidth;
+      graphics.PreferredBackBufferHeight = screenHeight;
       // Create the screen manager component.
       if (screenManager == null) {
           screenManager = new ScreenManager(this);

@@ -89,7 +89,7 @@ namespace GameStateManagement
         void ConfirmUserMessageBoxAccepted(object sender, PlayerIndexEventArgs e)
         {
             // Opens the same screen as the Player Settings handler.
-            ScreenManager.AddScreen(new UserMenuScreen(), e.PlayerIndex);
+            ScreenManager.AddScreen(new TouchAccountMenuScreen(), e.PlayerIndex);
         }
 
         /// <summary>
@@ -114,7 +114,7 @@ namespace GameStateManagement
         /// </summary>
         void UserMenuEntrySelected(object sender, PlayerIndexEventArgs e)
         {
-            ScreenManager.AddScreen(new UserMenuScreen(), e.PlayerIndex);
+            ScreenManager.AddScreen(new TouchAccountMenuScreen(), e.PlayerIndex);
         }
   
 

@@ -148,7 +148,7 @@ namespace GameStateManagement
 
         void UserMenuEntrySelected(object sender, PlayerIndexEventArgs e)
         {
-            ScreenManager.AddScreen(new UserMenuScreen(), e.PlayerIndex);
+            ScreenManager.AddScreen(new TouchAccountMenuScreen(), e.PlayerIndex);
         }
 
         void SurvivalMenuEntrySelected(object sender, PlayerIndexEventArgs e)

@@ -3,7 +3,6 @@ using System.Xml.Serialization;
 using Microsoft.Xna.Framework;
 using System.IO;
 using Sce.PlayStation.Core.Graphics;
-using Sce.PlayStation.Core.Input;
 using Sce.PlayStation.Core.Environment;
 using Sce.PlayStation.Core;
 using Sce.PlayStation.HighLevel.GameEngine2D;

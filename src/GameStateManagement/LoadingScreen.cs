@@ -20,7 +20,7 @@ namespace GameStateManagement
     ///   next screen, which may take a long time to load its data. The loading
     ///   screen will be the only thing displayed while this load is taking place.
     /// </summary>
-    internal class AnimatedLoadingScreen : GameScreen
+    internal class LoadingScreen : GameScreen
     {
         #region Fields
 
@@ -43,7 +43,7 @@ namespace GameStateManagement
         /// The constructor is private: loading screens should
         /// be activated via the static Load method instead.
         /// </summary>
-        private AnimatedLoadingScreen(ScreenManager screenManager, bool loadingIsSlow,
+        private LoadingScreen(ScreenManager screenManager, bool loadingIsSlow,
                               GameScreen[] screensToLoad)
         {
             this.loadingIsSlow = loadingIsSlow;
@@ -73,7 +73,7 @@ namespace GameStateManagement
                 screen.ExitScreen();
 
             // Create and activate the loading screen.
-            AnimatedLoadingScreen loadingScreen = new AnimatedLoadingScreen(screenManager,
+            LoadingScreen loadingScreen = new LoadingScreen(screenManager,
                                                                     loadingIsSlow,
                                                                     screensToLoad);
 
