@@ -27,6 +27,7 @@ namespace Scoreoid
     {
         private static string apiKey = "YOUR_API_KEY";
         private static string gameKey = "YOUR_GAME_ID";
+        private static string baseUrl = (Environment.GetEnvironmentVariable("SCOREOID_URL") ?? "http://www.scoreoid.com").TrimEnd('/') + "/";
         /// <summary>
         /// GetScores filters on this exact string, so it must stay identical to the value used when
         /// scores were posted, or those scores will not be returned.
@@ -40,7 +41,7 @@ namespace Scoreoid
         public static void SendNewScore(string username, int score, int mode, EventHandler<PostEventArgs> Success, EventHandler<PostEventArgs> Fail)
         {
             string parameters = "api_key=" + apiKey + "&game_id=" + gameKey + "&response=XML&username=" + Uri.EscapeDataString(username) + "&score=" + score + "&platform=" + platform + "&difficulty=" + mode;
-            string url = "http://www.scoreoid.com/api/createScore";
+            string url = baseUrl + "api/createScore";
 
             PostRequest post = new PostRequest();
             post.RequestFailed += Fail;
@@ -51,7 +52,7 @@ namespace Scoreoid
         public static void GetPlayer(string username, EventHandler<PostEventArgs> Success, EventHandler<PostEventArgs> Fail)
         {
             string parameters = "api_key=" + apiKey + "&game_id=" + gameKey + "&response=XML&username=" + Uri.EscapeDataString(username);
-            string url = "http://www.scoreoid.com/api/getPlayer";
+            string url = baseUrl + "api/getPlayer";
 
             PostRequest post = new PostRequest();
             post.RequestFailed += Fail;
@@ -63,7 +64,7 @@ namespace Scoreoid
         {
             // A null email throws here, before any request is sent.
             string parameters = "api_key=" + apiKey + "&game_id=" + gameKey + "&response=XML&email=" + Uri.EscapeDataString(email.ToLower());
-            string url = "http://www.scoreoid.com/api/getPlayer";
+            string url = baseUrl + "api/getPlayer";
 
             PostRequest post = new PostRequest();
             post.RequestFailed += Fail;
@@ -75,7 +76,7 @@ namespace Scoreoid
         {
             // Asks for the top ten scores, highest first, for this platform and mode.
             string parameters = "api_key=" + apiKey + "&game_id=" + gameKey + "&response=XML&limit=10&platform=" + platform + "&difficulty=" + mode + "&order=desc&order_by=score";
-            string url = "http://www.scoreoid.com/api/getScores";
+            string url = baseUrl + "api/getScores";
 
             PostRequest post = new PostRequest();
             post.RequestFailed += Fail;
@@ -93,7 +94,7 @@ namespace Scoreoid
             {
                 parameters += "&email=" + Uri.EscapeDataString(email.ToLower());
             }
-            string url = "http://www.scoreoid.com/api/createPlayer";
+            string url = baseUrl + "api/createPlayer";
             PostRequest post = new PostRequest();
             post.RequestFailed += Fail;
             post.RequestSucceeded += Success;
