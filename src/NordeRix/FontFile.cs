@@ -13,40 +13,40 @@ namespace NordeRix
 		/// <summary>
 		/// Each property maps one element under the &lt;font&gt; root for XmlSerializer.
 		/// </summary>
-		private FontInfo info;
+		private Info info;
 		[XmlElement("info")]
-		public FontInfo Info
+		public Info Info
 		{
 			get { return this.info; }
 			set { this.info = value; }
 		}
 		
-		private FontCommon common;
+		private Common common;
 		[XmlElement("common")]
-		public FontCommon Common
+		public Common Common
 		{
 			get { return this.common; }
 			set { this.common = value; }
 		}
 		
-		private List <FontPage> pages;
+		private List <Page> pages;
 		/// <summary>
 		/// Lists are read from a wrapper element holding repeated items, for example
 		/// &lt;pages&gt;&lt;page/&gt;...&lt;/pages&gt;.
 		/// </summary>
 		[XmlArray("pages")]
 		[XmlArrayItem("page")]
-		public List <FontPage> Pages
+		public List <Page> Pages
 		{
 			get { return this.pages; }
 			set { this.pages = value; }
 		}
 		
 
-		private List <FontChar> chars;
+		private List <Char> chars;
 		[XmlArray("chars")]
 		[XmlArrayItem("char")]
-		public List <FontChar> Chars
+		public List <Char> Chars
 		{
 			get { return this.chars; }
 			set { this.chars = value; }
