@@ -1,7 +1,6 @@
-// Plain stand-in for the TweetSharp Twitter client: a PIN sign-in that this process checks itself,
+// Plain stand-in for the TweetSharp Twitter client: a PIN sign-in that it checks itself,
 // and tweets printed to the terminal. Nothing is sent anywhere.
 using System;
-using System.Collections.Generic;
 
 namespace TweetSharp
 {
@@ -34,7 +33,6 @@ namespace TweetSharp
     public class TwitterService
     {
         static readonly Random random = new Random();
-        readonly Dictionary<string, string> pins = new Dictionary<string, string>();
         string accessToken;
         long nextStatusId = 1;
 
@@ -42,26 +40,27 @@ namespace TweetSharp
 
         public OAuthRequestToken GetRequestToken()
         {
-            var token = new OAuthRequestToken { Token = NewKey(), TokenSecret = NewKey() };
-            lock (pins) pins[token.Token] = random.Next(1000000, 10000000).ToString();
-            return token;
+            return new OAuthRequestToken { Token = NewKey(), TokenSecret = NewKey() };
         }
 
+        /// <summary>The sign-in page's address, carrying the PIN chosen for this request token.</summary>
         public Uri GetAuthorizationUri(OAuthRequestToken requestToken)
         {
-            string pin;
-            lock (pins) pins.TryGetValue(requestToken.Token, out pin);
-            return new Uri("http://127.0.0.1/oauth/authorize?oauth_token=" + requestToken.Token + "&pin=" + pin);
+            return new Uri("http://127.0.0.1/oauth/authorize?oauth_token=" + requestToken.Token + "&pin=" + PinFor(requestToken));
         }
 
         /// <summary>An access token only for the PIN chosen for this request token, else null.</summary>
         public OAuthAccessToken GetAccessToken(OAuthRequestToken requestToken, string pin)
         {
-            string expected;
-            lock (pins)
-                if (requestToken == null || !pins.TryGetValue(requestToken.Token, out expected) || expected != (pin ?? "").Trim())
-                    return null;
+            if (requestToken == null || PinFor(requestToken) != (pin ?? "").Trim())
+                return null;
             return new OAuthAccessToken { Token = NewKey(), TokenSecret = NewKey(), UserId = random.Next(1, int.MaxValue), ScreenName = "player" };
+        }
+
+        /// <summary>The PIN follows from the token's random secret, so a saved request token still signs in after a restart.</summary>
+        static string PinFor(OAuthRequestToken requestToken)
+        {
+            return (Convert.ToInt64(requestToken.TokenSecret.Substring(0, 8), 16) % 10000000).ToString("D7");
         }
 
         public void AuthenticateWith(string token, string tokenSecret) { accessToken = token; }
