@@ -15,7 +15,6 @@ namespace TweetSharp
         public string Token { get; set; }
         public string TokenSecret { get; set; }
         public long UserId { get; set; }
-        public string ScreenName { get; set; }
     }
 
     public class SendTweetOptions
@@ -54,7 +53,7 @@ namespace TweetSharp
         {
             if (requestToken == null || PinFor(requestToken) != (pin ?? "").Trim())
                 return null;
-            return new OAuthAccessToken { Token = NewKey(), TokenSecret = NewKey(), UserId = random.Next(1, int.MaxValue), ScreenName = "player" };
+            return new OAuthAccessToken { Token = NewKey(), TokenSecret = NewKey(), UserId = random.Next(1, int.MaxValue) };
         }
 
         /// <summary>The PIN follows from the token's random secret, so a saved request token still signs in after a restart.</summary>
