@@ -306,7 +306,6 @@ namespace GameStateManagement
 
 		public override void UnloadContent()
 		{
-			content.Unload();
 		}
 		/// <summary>
 		/// Responds to user input, changing the selected entry

@@ -80,7 +80,6 @@ namespace GameStateManagement
 
         public override void UnloadContent()
         {
-            content.Unload();
         }
         /// <summary>
         /// Updates the title screen.

@@ -95,6 +95,7 @@ namespace GameStateManagement
             // pages, while the static fields still refer to them afterwards.
             base.UnloadContent();
             content.Unload();
+            one = two = three = four = five = six = null;
 
             Console.WriteLine("MM = " + GC.GetTotalMemory(false));
             GC.Collect();
