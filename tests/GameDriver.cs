@@ -1,19 +1,25 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using GameStateManagement;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
+using Xunit;
 
 namespace Blobs.Tests
 {
     /// <summary>
     /// Starts the program once, through its own Main on a thread of its own, and drives it as a
     /// player would: keys held for a frame and touches fed to the touch panel. Every call runs on
-    /// the game thread through the game's Dispatcher.
+    /// the game thread through the game's Dispatcher. The leaderboard stand-in (stubs/Scoreoid) runs
+    /// beside it as a child process on a free port, which SCOREOID_URL names.
     /// </summary>
     public static class GameDriver
     {
@@ -28,13 +34,41 @@ namespace Blobs.Tests
                     if (GameStateManagementGame.Game == null)
                     {
                         System.IO.Directory.CreateDirectory("/Documents");
+                        if (server == null) StartServer();
+                        AppDomain.CurrentDomain.ProcessExit += (s, e) => StopServer();
+                        Environment.SetEnvironmentVariable("SCOREOID_URL", "http://127.0.0.1:" + ServerPort + "/");
                         MethodInfo main = typeof(GameStateManagementGame).Assembly.EntryPoint;
                         new Thread(() => main.Invoke(null, main.GetParameters().Length == 0 ? null : new object[] { new string[0] })) { IsBackground = true }.Start();
-                        SpinWait.SpinUntil(() => GameStateManagementGame.Game != null, 30000);
+                        SpinWait.SpinUntil(() => GameStateManagementGame.Game?.Dispatcher != null, 30000);
                     }
                     return GameStateManagementGame.Game;
                 }
             }
+        }
+
+        static Process server;
+        public static readonly int ServerPort = FreePort();
+
+        static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        /// <summary>Starts the leaderboard stand-in, empty, and waits until it listens.</summary>
+        public static void StartServer()
+        {
+            server = Process.Start(new ProcessStartInfo("dotnet", "ScoreoidServer.dll " + ServerPort)
+                { WorkingDirectory = AppContext.BaseDirectory, RedirectStandardOutput = true });
+            server.StandardOutput.ReadLine();
+        }
+
+        public static void StopServer()
+        {
+            if (server != null && !server.HasExited) { server.Kill(); server.WaitForExit(); }
         }
 
         /// <summary>Runs the function on the game thread at the start of the next update.</summary>
@@ -63,7 +97,9 @@ namespace Blobs.Tests
             for (int i = 0; i < count; i++) Do(() => { });
         }
 
-        public static GameScreen[] Screens { get { return Do(() => Game.Components.OfType<ScreenManager>().First().GetScreens()); } }
+        public static ScreenManager Manager { get { return Game.Components.OfType<ScreenManager>().First(); } }
+
+        public static GameScreen[] Screens { get { return Do(() => Manager.GetScreens()); } }
 
         public static GameScreen Top { get { return Screens.Last(); } }
 
@@ -76,6 +112,65 @@ namespace Blobs.Tests
                 Frames(1);
             }
             throw new Exception("Waited for " + typeof(T).Name + ", the top screen is " + Top.GetType().Name);
+        }
+
+        /// <summary>Waits, a frame at a time, until the condition (read on the game thread) holds.</summary>
+        public static void Until(Func<bool> condition, int frames = 600)
+        {
+            for (int i = 0; i < frames; i++)
+            {
+                if (Do(condition)) return;
+                Frames(1);
+            }
+            throw new TimeoutException("The condition did not come true in " + frames + " frames.");
+        }
+
+        /// <summary>Presses the key again and again (a player waiting on a screen) until the condition holds.</summary>
+        public static void PressUntil(Keys key, Func<bool> condition, int times = 100)
+        {
+            for (int i = 0; i < times && !Do(condition); i++) Press(key);
+            Assert.True(Do(condition), "Pressing " + key + " did not lead on.");
+        }
+
+        /// <summary>After a test: back to the touch main menu the way the game's own quit goes, unless it is there already.</summary>
+        public static void Home()
+        {
+            if (!(Top is TouchMainMenuScreen) || Screens.Length != 3)
+                Do(() => LoadingScreen.Load(Manager, true, null, new BackgroundScreen(), new TitleScreen(0.65f), new TouchMainMenuScreen()));
+            WaitFor<TouchMainMenuScreen>();
+        }
+
+        /// <summary>Taps the first entry of that row of the touch menu on top, once it has slid in.</summary>
+        public static void TapRow(int row)
+        {
+            var menu = (TouchMenuScreen)Top;
+            Until(() => menu.ScreenState == ScreenState.Active);
+            Touch(Do(() =>
+            {
+                var entry = ((List<List<TouchMenuEntry>>)Field(menu, "menuEntries"))[row][0];
+                return entry.Position + new Vector2(entry.GetWidth(), entry.GetHeight()) / 2;
+            }));
+        }
+
+        /// <summary>What the program prints on standard output while the action runs.</summary>
+        public static string Printed(Action action)
+        {
+            TextWriter old = Console.Out;
+            var output = new StringWriter();
+            Console.SetOut(TextWriter.Synchronized(output));
+            try { action(); } finally { Console.SetOut(old); }
+            return output.ToString();
+        }
+
+        /// <summary>A field of the game's own objects (private or inherited ones too), for checking what a screen shows.</summary>
+        public static object Field(object owner, string name)
+        {
+            for (Type t = owner.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+                if (f != null) return f.GetValue(owner);
+            }
+            throw new MissingFieldException(owner.GetType().Name, name);
         }
 
         static List<Keys> PressedKeys { get { return (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null); } }

@@ -239,7 +239,7 @@ namespace GameStateManagement
             bool isCrossPressed = false;
             // A button counts only on release, so holding it does not repeat the action every
             // frame.
-            if (ButtonState.Pressed == currentGamePadState.Buttons.A)
+            if (ButtonState.Pressed == currentGamePadState.Buttons.A || keyboardState.IsKeyDown(Keys.Enter) || keyboardState.IsKeyDown(Keys.Space))
             {
                 xIsPressed = true;
             }
@@ -253,7 +253,7 @@ namespace GameStateManagement
             }
 
             bool isCirclePressed = false;
-            if (ButtonState.Pressed == currentGamePadState.Buttons.B)
+            if (ButtonState.Pressed == currentGamePadState.Buttons.B || keyboardState.IsKeyDown(Keys.Escape))
             {
                 oIsPressed = true;
             }
