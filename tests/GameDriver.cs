@@ -140,17 +140,20 @@ namespace Blobs.Tests
             WaitFor<TouchMainMenuScreen>();
         }
 
-        /// <summary>Taps the first entry of that row of the touch menu on top, once it has slid in.</summary>
-        public static void TapRow(int row)
+        /// <summary>The centre of the first entry of that row of the touch menu on top, once it has slid in.</summary>
+        public static Vector2 EntryCentre(int row)
         {
             var menu = (TouchMenuScreen)Top;
             Until(() => menu.ScreenState == ScreenState.Active);
-            Touch(Do(() =>
+            return Do(() =>
             {
                 var entry = ((List<List<TouchMenuEntry>>)Field(menu, "menuEntries"))[row][0];
                 return entry.Position + new Vector2(entry.GetWidth(), entry.GetHeight()) / 2;
-            }));
+            });
         }
+
+        /// <summary>Taps the first entry of that row of the touch menu on top.</summary>
+        public static void TapRow(int row) { Touch(EntryCentre(row)); }
 
         /// <summary>What the program prints on standard output while the action runs.</summary>
         public static string Printed(Action action)

@@ -46,17 +46,17 @@ namespace Blobs.Tests
         public void GameLeadsThroughEachModeToItsDifficultyMenuAndBackReturns()
         {
             MainMenu();
-            TapEntry(0);
+            TapRow(0);
             WaitFor<TouchGameMenuScreen>();
             var modes = new[] { GameMode.Aracde, GameMode.Survival, GameMode.Blitz, GameMode.SurvivalBlitz };
             for (int row = 0; row < modes.Length; row++)
             {
-                TapEntry(row);
-                Assert.Equal(modes[row], Get<GameMode>(WaitFor<TouchDiffcultyMenuScreen>(), "mode"));
-                TapEntry(3); // Back
+                TapRow(row);
+                Assert.Equal(modes[row], ((GameMode)Field(WaitFor<TouchDiffcultyMenuScreen>(), "mode")));
+                TapRow(3); // Back
                 WaitFor<TouchGameMenuScreen>();
             }
-            TapEntry(4); // Back
+            TapRow(4); // Back
             WaitFor<TouchMainMenuScreen>();
         }
 
@@ -65,12 +65,12 @@ namespace Blobs.Tests
         {
             MainMenu();
             Do(() => Global.AddNewScore(4242, Global.SurvivalMediumGameID, "menu-test")); // in memory only
-            TapEntry(1);
+            TapRow(1);
             WaitFor<TouchScoresMenuScreen>();
-            TapEntry(1); // Survival
+            TapRow(1); // Survival
             var board = WaitFor<LeaderBoardScreen>();
-            Assert.Equal(GameType.Survival, Get<GameType>(board, "type"));
-            var offline = Do(() => Get<List<ScoreTable>>(board, "tables").Where((t, i) => i % 2 == 0).Select(t => t.scores.ToList()).ToArray());
+            Assert.Equal(GameType.Survival, ((GameType)Field(board, "type")));
+            var offline = Do(() => ((List<ScoreTable>)Field(board, "tables")).Where((t, i) => i % 2 == 0).Select(t => t.scores.ToList()).ToArray());
             Assert.Equal(new[] { Global.survivalEasyScores, Global.survivalMediumScores, Global.survivalHardScores }, offline);
             Assert.Contains(offline[1], s => s.score == 4242 && s.name == "menu-test");
 
@@ -78,7 +78,7 @@ namespace Blobs.Tests
             Frames(20);
             Touch(Flick(-1)); // flick left: the next table
             Frames(20);
-            Assert.Equal(2, Get<int>(board, "tableIndex"));
+            Assert.Equal(2, ((int)Field(board, "tableIndex")));
             Touch(new Vector2(32, 32)); // back icon
             WaitFor<TouchMainMenuScreen>();
         }
@@ -87,7 +87,7 @@ namespace Blobs.Tests
         public void OptionsVolumeStepsWrapAreSavedOnLeavingAndRestoredByTheNextLoad()
         {
             MainMenu();
-            TapEntry(2);
+            TapRow(2);
             var options = WaitFor<TouchOptionsMenuScreen>();
             var sfxTextures = Static<Texture2D[]>(typeof(TouchOptionsMenuScreen), "sfxTextures");
             var musicTextures = Static<Texture2D[]>(typeof(TouchOptionsMenuScreen), "musicTextures");
@@ -95,16 +95,16 @@ namespace Blobs.Tests
             do // a tenth a step up to the top step, then round to 0; the slider shows the step
             {
                 before = Do(() => SoundPlayer.GetSFXVolume());
-                TapEntry(0);
+                TapRow(0);
                 float after = Do(() => SoundPlayer.GetSFXVolume());
                 Assert.Equal(before >= 1 ? 0 : Math.Min(before + 0.1f, 1), after, 3);
-                Assert.Same(sfxTextures[(int)Math.Round(after * 10)], Get<TouchMenuEntry>(options, "sfxVolume").Texture);
+                Assert.Same(sfxTextures[(int)Math.Round(after * 10)], ((TouchMenuEntry)Field(options, "sfxVolume")).Texture);
             } while (before < 1);
-            TapEntry(0);
-            TapEntry(1);
+            TapRow(0);
+            TapRow(1);
             float sfx = Do(() => SoundPlayer.GetSFXVolume()), music = Do(() => SoundPlayer.GetMusicVolume());
             Assert.Equal(0.1f, sfx, 3);
-            Assert.Same(musicTextures[(int)Math.Round(music * 10)], Get<TouchMenuEntry>(options, "musicVolume").Texture);
+            Assert.Same(musicTextures[(int)Math.Round(music * 10)], ((TouchMenuEntry)Field(options, "musicVolume")).Texture);
 
             File.Delete("/Documents/Settings.bin");
             Press(Keys.Escape);
@@ -119,19 +119,19 @@ namespace Blobs.Tests
         public void TutorialTurnsItsSixPagesByKeysAndFlicksAndBackReturns()
         {
             MainMenu();
-            TapEntry(3);
+            TapRow(3);
             var tutorial = WaitFor<TutorialScreen>();
             var pages = new List<int>();
             foreach (var key in new[] { Keys.Left, Keys.Right, Keys.Right, Keys.Right, Keys.Right, Keys.Right, Keys.Right, Keys.Left })
             {
                 Press(key);
-                pages.Add(Get<int>(tutorial, "sliderIndex"));
+                pages.Add(((int)Field(tutorial, "sliderIndex")));
             }
             Touch(Flick(-1)); // flick left: the next page
-            pages.Add(Get<int>(tutorial, "sliderIndex"));
+            pages.Add(((int)Field(tutorial, "sliderIndex")));
             Touch(Flick(1));
             Touch(Flick(1));
-            pages.Add(Get<int>(tutorial, "sliderIndex"));
+            pages.Add(((int)Field(tutorial, "sliderIndex")));
             Assert.Equal(new[] { 0, 1, 2, 3, 4, 5, 5, 4, 5, 3 }, pages);
             Touch(new Vector2(32, 32)); // back icon
             WaitFor<TouchMainMenuScreen>();
@@ -143,7 +143,7 @@ namespace Blobs.Tests
             MainMenu();
             foreach (bool tap in new[] { true, false })
             {
-                TapEntry(4);
+                TapRow(4);
                 WaitFor<CreditsScreen>();
                 Assert.IsType<TouchMainMenuScreen>(Screens[Screens.Length - 2]);
                 if (tap) Touch(new Vector2(32, 32)); else Press(Keys.Escape);
@@ -156,7 +156,7 @@ namespace Blobs.Tests
         {
             var menu = MainMenu();
             // The touch menus by keyboard into a game, whose text pause menu's Quit opens the text main menu.
-            while (Get<int>(menu, "selectedRow") > 0) Press(Keys.Up); // a tap leaves the selection on its entry
+            while (((int)Field(menu, "selectedRow")) > 0) Press(Keys.Up); // a tap leaves the selection on its entry
             PressAll(Keys.Enter);
             WaitFor<TouchGameMenuScreen>();
             PressAll(Keys.Enter);
@@ -181,9 +181,9 @@ namespace Blobs.Tests
 
             PressAll(Keys.Down, Keys.Down, Keys.Enter);
             var options = WaitFor<OptionsMenuScreen>();
-            string sfx = Do(() => Get<List<MenuEntry>>(options, "menuEntries")[0].Text);
+            string sfx = Do(() => ((List<MenuEntry>)Field(options, "menuEntries"))[0].Text);
             PressAll(Keys.Enter);
-            Assert.NotEqual(sfx, Do(() => Get<List<MenuEntry>>(options, "menuEntries")[0].Text));
+            Assert.NotEqual(sfx, Do(() => ((List<MenuEntry>)Field(options, "menuEntries"))[0].Text));
             PressAll(Keys.Escape);
             WaitFor<MainMenuScreen>();
 
@@ -197,7 +197,7 @@ namespace Blobs.Tests
             PressAll(Keys.Up, Keys.Up, Keys.Enter);
             WaitFor<ScoreMenuScreen>();
             PressAll(Keys.Enter);
-            Assert.Equal(GameType.Arcade, Get<GameType>(WaitFor<LeaderBoardScreen>(), "type"));
+            Assert.Equal(GameType.Arcade, ((GameType)Field(WaitFor<LeaderBoardScreen>(), "type")));
             PressAll(Keys.Escape);
             WaitFor<TouchMainMenuScreen>();
         }
@@ -208,15 +208,15 @@ namespace Blobs.Tests
             MainMenu();
             for (int visit = 0; visit < 2; visit++)
             {
-                TapEntry(3);
+                TapRow(3);
                 WaitFor<TutorialScreen>();
                 Frames(2);
                 AssertTexturesLive(typeof(TutorialScreen), typeof(TitleScreen));
                 Press(Keys.Escape);
                 WaitFor<TouchMainMenuScreen>();
-                TapEntry(1);
+                TapRow(1);
                 WaitFor<TouchScoresMenuScreen>();
-                TapEntry(0);
+                TapRow(0);
                 WaitFor<LeaderBoardScreen>();
                 Frames(2);
                 AssertTexturesLive(typeof(LeaderBoardScreen), typeof(TitleScreen));
@@ -246,7 +246,7 @@ namespace Blobs.Tests
             Frames(2);
             Assert.Same(probe, Top);
             Assert.Equal(gameThread, probe.LoadedOn);
-            Assert.Contains(note, Do(() => Get<List<Notification>>(manager, "notifications").ToList()));
+            Assert.Contains(note, Do(() => ((List<Notification>)Field(manager, "notifications")).ToList()));
             Do(() => manager.RemoveScreen(probe));
             WaitFor<TouchMainMenuScreen>();
         }
@@ -273,34 +273,10 @@ namespace Blobs.Tests
             foreach (Keys key in keys) Press(key);
         }
 
-        /// <summary>The centre of the touch menu entry in that row, once the menu on top has slid in.</summary>
-        static Vector2 EntryCentre(int row)
-        {
-            var menu = (TouchMenuScreen)Top;
-            for (int i = 0; i < 120 && menu.ScreenState != ScreenState.Active; i++) Frames(1);
-            return Do(() =>
-            {
-                TouchMenuEntry entry = Get<List<List<TouchMenuEntry>>>(menu, "menuEntries")[row][0];
-                return entry.Position + new Vector2(entry.GetWidth(), entry.GetHeight()) / 2;
-            });
-        }
-
-        static void TapEntry(int row) { Touch(EntryCentre(row)); }
-
         /// <summary>A quick horizontal stroke across the middle, to the right for direction 1.</summary>
         static Vector2[] Flick(int direction)
         {
             return Enumerable.Range(0, 4).Select(i => new Vector2(480 + direction * 60 * i, 300)).ToArray();
-        }
-
-        static T Get<T>(object owner, string field)
-        {
-            for (Type type = owner.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (info != null) return (T)info.GetValue(owner);
-            }
-            throw new MissingFieldException(owner.GetType().Name, field);
         }
 
         static T Static<T>(Type type, string field)
