@@ -91,8 +91,8 @@ namespace GameStateManagement
         {
             Console.WriteLine("MM = " + GC.GetTotalMemory(false));
                        
-            // Unloading this manager disposes the textures it loaded, which can include the static
-            // pages, while the static fields still refer to them afterwards.
+            // Unloading this manager disposes the textures it loaded, so the static pages are
+            // cleared and the next visit loads them again.
             base.UnloadContent();
             content.Unload();
             one = two = three = four = five = six = null;
