@@ -21,16 +21,17 @@ namespace Blobs.Tests
     /// </summary>
     public class MenuTests
     {
-        /// <summary>From the press-start screen, or back (Escape) from a screen a test left, to the touch main menu.</summary>
+        /// <summary>From the press-start screen by Enter, or from wherever a test left the game, to the touch main menu.</summary>
         internal static TouchMainMenuScreen MainMenu()
         {
-            for (int i = 0; i < 12 && !(Top is TouchMainMenuScreen); i++)
+            if (Screens.Any(s => s is PressStartScreen))
             {
-                if (Top is PressStartScreen) { Frames(60); Press(Keys.Enter); }
-                else if (!(Top is LoadingScreen) && Top.ScreenState == ScreenState.Active) Press(Keys.Escape);
-                Frames(30);
+                WaitFor<PressStartScreen>();
+                Frames(60);
+                Press(Keys.Enter);
             }
-            return WaitFor<TouchMainMenuScreen>();
+            Home();
+            return (TouchMainMenuScreen)Top;
         }
 
         [Fact]
