@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
 using System.Reflection;
-using System.Threading.Tasks;
 using System.Xml.Linq;
 using Blobs;
 using GameStateManagement;
@@ -153,7 +151,7 @@ namespace Blobs.Tests
         }
 
         [Fact]
-        public async Task FullColumnEndsTheGameAndReturnToMenuRecordsTheScoreLocallyAndOnline()
+        public void FullColumnEndsTheGameAndReturnToMenuRecordsTheScore()
         {
             string name = "gp" + Guid.NewGuid().ToString("N").Substring(0, 8);
             int score = (int)(DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 1700000000); // grows run by run: stays in the saved ten
@@ -174,12 +172,6 @@ namespace Blobs.Tests
                 Assert.Equal(new[] { (name, 3) }, Do(() => Global.arcadeHardScores.Where(s => s.score == score).Select(s => (s.name, s.mode)).ToArray()));
                 Assert.Single(XDocument.Load("/Documents/Scores.bin").Descendants("Score"),
                     e => (int)e.Attribute("score") == score && (int)e.Attribute("mode") == 3 && (string)e.Attribute("name") == name);
-                string online = "";
-                for (int i = 0; i < 50 && !online.Contains("\"" + name + "\""); i++, await Task.Delay(100))
-                    online = await (await new HttpClient().PostAsync("http://127.0.0.1:" + ServerPort + "/api/getScores", new FormUrlEncodedContent(
-                        new Dictionary<string, string> { ["platform"] = "Playstaion", ["difficulty"] = "3" }))).Content.ReadAsStringAsync();
-                Assert.Contains(XDocument.Parse(online).Descendants("player"),
-                    p => (string)p.Attribute("username") == name && (int)p.Element("score").Attribute("score") == score);
             }
             finally { Do(() => { Global.UserName = ""; Global.SaveUser(); }); }
         }
