@@ -78,13 +78,19 @@ namespace Scoreoid
                 // the live request.
                 Data state = (Data)result.AsyncState;
                 // Get the stream to hold our post data
-                Stream post = state.request.GetRequestStream();
+                Stream post = state.request.EndGetRequestStream(result);
 
-                // Write the data  
-                post.Write(state.postBytes, 0, state.postBytes.Length);
-                // The body must be fully written and the stream closed before the response can be
-                // requested.
-                post.Close();
+                try
+                {
+                    // Write the data  
+                    post.Write(state.postBytes, 0, state.postBytes.Length);
+                }
+                finally
+                {
+                    // The body must be fully written and the stream closed before the response can
+                    // be requested; a failed write still releases the stream.
+                    post.Close();
+                }
 
                 // Return response
                 IAsyncResult r = (IAsyncResult)state.request.BeginGetResponse(new AsyncCallback(FinishWebRequest), state.request);                
@@ -113,9 +119,17 @@ namespace Scoreoid
                 HttpWebResponse resp = req.EndGetResponse(result) as HttpWebResponse;
                 StreamReader sr = new StreamReader(resp.GetResponseStream());
 
-                string results = sr.ReadToEnd();
-                sr.Close();
-                resp.Close();
+                string results;
+                try
+                {
+                    results = sr.ReadToEnd();
+                }
+                finally
+                {
+                    // A failed read still releases the reader and the connection.
+                    sr.Close();
+                    resp.Close();
+                }
                 if (RequestSucceeded != null)
                     RequestSucceeded(this, new PostEventArgs(results, null));
             }

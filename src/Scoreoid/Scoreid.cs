@@ -36,11 +36,11 @@ namespace Scoreoid
 
         /// <summary>
         /// The mode is sent as "difficulty", so the online boards are split by the same 1 to 12
-        /// game IDs used locally. The username is escaped, but its case is kept.
+        /// game IDs used locally. The username is lowercased, as CreateNewPlayer stores it, and escaped.
         /// </summary>
         public static void SendNewScore(string username, int score, int mode, EventHandler<PostEventArgs> Success, EventHandler<PostEventArgs> Fail)
         {
-            string parameters = "api_key=" + apiKey + "&game_id=" + gameKey + "&response=XML&username=" + Uri.EscapeDataString(username) + "&score=" + score + "&platform=" + platform + "&difficulty=" + mode;
+            string parameters = "api_key=" + apiKey + "&game_id=" + gameKey + "&response=XML&username=" + Uri.EscapeDataString(username.ToLower()) + "&score=" + score + "&platform=" + platform + "&difficulty=" + mode;
             string url = baseUrl + "api/createScore";
 
             PostRequest post = new PostRequest();
@@ -51,7 +51,7 @@ namespace Scoreoid
 
         public static void GetPlayer(string username, EventHandler<PostEventArgs> Success, EventHandler<PostEventArgs> Fail)
         {
-            string parameters = "api_key=" + apiKey + "&game_id=" + gameKey + "&response=XML&username=" + Uri.EscapeDataString(username);
+            string parameters = "api_key=" + apiKey + "&game_id=" + gameKey + "&response=XML&username=" + Uri.EscapeDataString(username.ToLower());
             string url = baseUrl + "api/getPlayer";
 
             PostRequest post = new PostRequest();
@@ -86,8 +86,8 @@ namespace Scoreoid
 
         public static void CreateNewPlayer(string username, string email, EventHandler<PostEventArgs> Success, EventHandler<PostEventArgs> Fail)
         {
-            // The username is lowercased here but not in SendNewScore or GetPlayer, so lookups
-            // made with capital letters send a different string. A null username throws.
+            // The username is lowercased here as in SendNewScore and GetPlayer, so later calls
+            // with capital letters send the same string. A null username throws.
             string parameters = "api_key=" + apiKey + "&game_id=" + gameKey + "&response=XML&username=" + Uri.EscapeDataString(username.ToLower());
             // The email is optional. It is left out of the request entirely when null.
             if (email != null)
