@@ -128,6 +128,16 @@ namespace Blobs.Tests
             });
             Assert.Contains("Tweet: I got a score of 1234 in", printed);
             Assert.Contains("Arcade (Easy)", printed);
+
+            // A tweet that fails with an exception (here: no service to send it) is reported too.
+            TwitterService service = TwitterController.TwitterService;
+            try
+            {
+                Do(() => { TwitterController.TwitterService = null; TwitterController.Controller.SendTweet("lost"); });
+                Until(() => ((System.Collections.IList)Field(Manager, "notifications")).Cast<Notification>()
+                    .Any(n => (string)Field(n, "message") == "Failed to send Tweet"));
+            }
+            finally { TwitterController.TwitterService = service; }
         }
 
         [Fact]

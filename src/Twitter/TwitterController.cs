@@ -64,13 +64,19 @@ namespace Twitter
                 {
                     Status = message
                 };
-                var result = TwitterService.SendTweet(tweet);
-                // A null result is reported as a failure.
-                if (result != null)
-                    screenManager.AddNotification(new Notification("Tweet Sent"));
-                else
-                    screenManager.AddNotification(new Notification("Failed to send Tweet"));
-                Console.WriteLine(result);
+                bw_e.Result = TwitterService.SendTweet(tweet);
+            };
+            bw.RunWorkerCompleted += (bw_sender, bw_e) =>
+            {
+                GameStateManagementGame.Game.Dispatcher.BeginInvoke(() =>
+                {
+                    // An exception or a null result is reported as a failure.
+                    if (bw_e.Error == null && bw_e.Result != null)
+                        screenManager.AddNotification(new Notification("Tweet Sent"));
+                    else
+                        screenManager.AddNotification(new Notification("Failed to send Tweet"));
+                    Console.WriteLine(bw_e.Error ?? bw_e.Result);
+                });
             };
             bw.RunWorkerAsync ();
         }
