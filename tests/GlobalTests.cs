@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Helper;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
@@ -84,12 +85,36 @@ namespace Blobs.Tests
         public void AddNewScoreKeepsDescendingOrderWithTiesFirst()
         {
             Global.ResetScores();
-            Global.AddNewScore(200, Global.ArcadeHardGameID, "first");
+            Assert.Equal(0, Global.AddNewScore(200, Global.ArcadeHardGameID, "first"));
             Assert.Equal(0, Global.AddNewScore(300, Global.ArcadeHardGameID, "top"));
             Assert.Equal(1, Global.AddNewScore(200, Global.ArcadeHardGameID, "tie"));
 
             Assert.Equal(new[] { "top", "tie", "first" }, Global.arcadeHardScores.ConvertAll(s => s.name).ToArray());
             Assert.All(Global.arcadeHardScores, s => Assert.Equal(Global.ArcadeHardGameID, s.mode));
+        }
+
+        [Fact]
+        public void AFileThatFailsToLoadIsClosed()
+        {
+            var files = new[] { ("/Documents/Settings.bin", "<Settings><Music Vol=\"loud\"/></Settings>"),
+                                ("/Documents/User.bin", "<User><ArcadeEasyHighScore Score=\"5\"/></User>"),
+                                ("/Documents/Scores.bin", "<Scores><Score score=\"5\" mode=\"1\"/></Scores>") };
+            var saved = files.Select(f => File.Exists(f.Item1) ? File.ReadAllBytes(f.Item1) : null).ToArray();
+            try
+            {
+                foreach (var (path, text) in files) File.WriteAllText(path, text);
+                Global.LoadOptions();
+                Global.LoadUser();
+                Global.LoadHighScores();
+                var open = new DirectoryInfo("/proc/self/fd").GetFiles().Select(fd => fd.LinkTarget);
+                Assert.Empty(open.Intersect(files.Select(f => f.Item1)));
+            }
+            finally
+            {
+                for (int i = 0; i < files.Length; i++)
+                    if (saved[i] == null) File.Delete(files[i].Item1); else File.WriteAllBytes(files[i].Item1, saved[i]);
+                Global.LoadData();
+            }
         }
     }
 }

@@ -286,9 +286,10 @@ namespace Helper
         /// </summary>
         public static void LoadOptions()
         {
+            XmlReader settingsXML = null;
             try
             {
-                XmlReader settingsXML = XmlReader.Create(optionsFileName);
+                settingsXML = XmlReader.Create(optionsFileName);
 
                 while (settingsXML.Read())
                 {
@@ -309,6 +310,12 @@ namespace Helper
             catch
             {
             }
+            finally
+            {
+                // A failed read still releases the file.
+                if (settingsXML != null)
+                    settingsXML.Close();
+            }
         }
 
         /// <summary>
@@ -318,9 +325,10 @@ namespace Helper
         /// </summary>
         public static void LoadUser()
         {
+            XmlReader settingsXML = null;
             try
             {
-                XmlReader settingsXML = XmlReader.Create(userFileName);
+                settingsXML = XmlReader.Create(userFileName);
                 while (settingsXML.Read())
                 {
                     //only load the username if it's the latest version (hacky way to handle name limit)
@@ -504,6 +512,12 @@ namespace Helper
             catch
             {
             }
+            finally
+            {
+                // A failed read still releases the file.
+                if (settingsXML != null)
+                    settingsXML.Close();
+            }
 
         }
 
@@ -555,9 +569,10 @@ namespace Helper
             survivalBlitzHardScores = new List<Score>();
 
             
+            XmlReader scoreXML = null;
             try
             {
-                XmlReader scoreXML = XmlReader.Create(scoreFileName);
+                scoreXML = XmlReader.Create(scoreFileName);
 
                 while (scoreXML.Read())
                 {
@@ -582,6 +597,12 @@ namespace Helper
             }
             catch
             {
+            }
+            finally
+            {
+                // A failed read still releases the file.
+                if (scoreXML != null)
+                    scoreXML.Close();
             }
         }
 
@@ -817,7 +838,7 @@ namespace Helper
                 newScore.name = name;
                 newScore.mode = mode;
                 scoreList.Add(newScore);
-                index = scoreList.Count;
+                index = scoreList.Count - 1;
             }
 
             return index;
