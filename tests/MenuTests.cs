@@ -253,6 +253,20 @@ namespace Blobs.Tests
         }
 
         [Fact]
+        public void ABusyAlertTakesNoSelectOrTapUntilItsOwnerClosesIt()
+        {
+            MainMenu();
+            var wait = Do(() => (AlertScreen)typeof(Twitter.TwitterController).GetMethod("ShowWaitAlert", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(Twitter.TwitterController.Controller, null));
+            Until(() => wait.ScreenState == ScreenState.Active);
+            Press(Keys.Enter);
+            Touch(Do(() => ((Rectangle)Field(wait, "yesRect")).Center.ToVector2()));
+            Assert.Equal(ScreenState.Active, Do(() => wait.ScreenState));
+            Do(() => wait.ExitScreen());
+            WaitFor<TouchMainMenuScreen>();
+        }
+
+        [Fact]
         public void MouseClicksReachTheScreensAsTaps()
         {
             MainMenu();

@@ -158,6 +158,10 @@ namespace GameStateManagement
         {           
             PlayerIndex playerIndex;
 
+            // A busy alert draws no buttons, so it takes no input; its owner closes it.
+            if (ActivityAlert)
+                return;
+
             // With one button, select always accepts, and left/right are ignored.
             if (SingleButton)
             {
@@ -185,7 +189,6 @@ namespace GameStateManagement
                     }
                     else
                     {
-                        Helper.SoundPlayer.PlayMenuClickSound();
                         if (Cancelled != null)
                             Cancelled(this, new PlayerIndexEventArgs(playerIndex));
                             ExitScreen();
@@ -252,11 +255,11 @@ namespace GameStateManagement
             int MARGIN = 2;//texture margin
             spriteBatch.Draw(texture, new Rectangle(rect.X + MARGIN, rect.Y, rect.Width - MARGIN * 2, rect.Height), new Rectangle(MARGIN, 0, texture.Width - MARGIN * 2, texture.Height), color);
             spriteBatch.Draw(texture, new Rectangle(rect.X, rect.Y, MARGIN, MARGIN), new Rectangle(0, 0, MARGIN, MARGIN), color);
-            spriteBatch.Draw(texture, new Rectangle(rect.X, rect.Y + MARGIN, MARGIN, rect.Height - MARGIN * 2), new Rectangle(0, MARGIN, MARGIN, MARGIN), color);
+            spriteBatch.Draw(texture, new Rectangle(rect.X, rect.Y + MARGIN, MARGIN, rect.Height - MARGIN * 2), new Rectangle(0, MARGIN, MARGIN, texture.Height - MARGIN * 2), color);
             spriteBatch.Draw(texture, new Rectangle(rect.X + (rect.Width - MARGIN), rect.Y, MARGIN, MARGIN), new Rectangle(texture.Width - MARGIN, 0, MARGIN, MARGIN), color);
             spriteBatch.Draw(texture, new Rectangle(rect.X, rect.Y + (rect.Height - MARGIN), MARGIN, MARGIN), new Rectangle(0, texture.Height - MARGIN, MARGIN, MARGIN), color);
             spriteBatch.Draw(texture, new Rectangle(rect.X + (rect.Width - MARGIN), rect.Y + (rect.Height - MARGIN), MARGIN, MARGIN), new Rectangle(texture.Width - MARGIN, texture.Height - MARGIN, MARGIN, MARGIN), color);
-            spriteBatch.Draw(texture, new Rectangle(rect.X + (rect.Width - MARGIN), rect.Y + MARGIN, MARGIN, rect.Height - MARGIN * 2), new Rectangle(texture.Width - MARGIN, MARGIN, MARGIN, MARGIN), color);
+            spriteBatch.Draw(texture, new Rectangle(rect.X + (rect.Width - MARGIN), rect.Y + MARGIN, MARGIN, rect.Height - MARGIN * 2), new Rectangle(texture.Width - MARGIN, MARGIN, MARGIN, texture.Height - MARGIN * 2), color);
         }
 
         /// <summary>

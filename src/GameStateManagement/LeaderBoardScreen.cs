@@ -82,8 +82,8 @@ namespace GameStateManagement
 			XDocument document = XDocument.Parse(xmlString);
 			
   			XElement scores  = document.Element("scores");
-			// A response with no scores root throws, which ends the easy, medium, hard request
-			// chain.
+			// A response with no scores root throws; PostRequest catches it and raises the fail
+			// event, whose handler shows "No scores found!" and goes on with the chain.
 			if (scores == null)
 				throw new InvalidOperationException("Scoreid was unable to load scores.");
 			

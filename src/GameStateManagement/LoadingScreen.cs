@@ -121,6 +121,7 @@ namespace GameStateManagement
                 {
                     backgroundThreadExit.Set();
                     backgroundThread.Join();
+                    backgroundThreadExit.Dispose();
                 }
                 // Prevents the time spent loading from reaching the new screens as one large
                 // elapsed-time step.

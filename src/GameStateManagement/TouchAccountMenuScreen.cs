@@ -242,11 +242,11 @@ namespace GameStateManagement
 
             XDocument xmlDoc = XDocument.Parse(result);
 
-            // Only the first player element is used; a players element with no children still
-            // signs in with an empty name.
+            // Only the first player element is used; a players element with no children finds no
+            // user.
             XElement list = xmlDoc.Element("players");
 
-            if (list != null)
+            if (list != null && list.Element("player") != null)
             {
                 foreach (XElement user in list.Elements("player"))
                 {

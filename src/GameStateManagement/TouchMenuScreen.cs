@@ -171,9 +171,10 @@ namespace GameStateManagement
             // next row
             else if (input.IsMenuDown(ControllingPlayer))
             {
-                // Moving down keeps the current column. CheckIndexValues below pulls it back to 0
-                // if the new row is shorter.
+                // Moving down saves the current column for the way back up and keeps it.
+                // CheckIndexValues below pulls it back to 0 if the new row is shorter.
                 Helper.SoundPlayer.PlayMenuClickSound();
+                perviousColumn.Add(selectedColumn);
                 selectedRow++;
                 // Moving down from the last row wraps to the first row.
                 if (selectedRow >= menuEntries.Count)
@@ -181,6 +182,9 @@ namespace GameStateManagement
                     selectedRow = 0;
                 }
             }
+
+            /// make sure we dont have a bad index
+            CheckIndexValues();
 
             PlayerIndex playerIndex;
 
@@ -200,8 +204,6 @@ namespace GameStateManagement
                 Helper.SoundPlayer.PlayMenuClickSound();
                 OnCancel(playerIndex);
             }
-            /// make sure we dont have a bad index
-            CheckIndexValues();
 
             // handle touch input
             foreach (GestureSample gesture in input.Gestures)
@@ -279,12 +281,11 @@ namespace GameStateManagement
                     else // if row has more than one entry
                     {
 
-                        position.X = (ScreenManager.GraphicsDevice.Viewport.Width - tme.GetWidth()) / 2;
+                        // The whole row, its entries xPadding apart, is centred. On an 800 px
+                        // screen with two 200 px entries, j=0 gives 184 and j=1 gives 184 + 232 = 416.
+                        position.X = (ScreenManager.GraphicsDevice.Viewport.Width - (rows.Sum(e => e.GetWidth()) + (rows.Count - 1) * xPadding)) / 2;
 
-                        // This shifts from the centred x by j times the entry's own width plus
-                        // xPadding. On an 800 px screen with 200 px entries, j=0 gives 300 + 32 =
-                        // 332 and j=1 gives 300 + 232 = 532.
-                        position.X += (j * tme.GetWidth() + xPadding);
+                        position.X += rows.Take(j).Sum(e => e.GetWidth() + xPadding);
 
 
                     }

@@ -37,7 +37,10 @@ namespace GameStateManagement
         static Texture2D twitterSignInTexture;
         static Texture2D twitterSignOutTexture;
 
-        ContentManager content;
+        /// <summary>
+        /// One manager for every instance, like the textures it loads, so each asset is loaded once.
+        /// </summary>
+        static ContentManager content;
 
         #endregion
 
