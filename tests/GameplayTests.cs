@@ -255,6 +255,21 @@ namespace Blobs.Tests
                 Assert.Equal(301 + 2 * 200, Get<int>(game, "nextLevel"));
                 Assert.Equal(6000 - 2 * 5300 / 15f, Get<float>(game, "dropTime"), 1);
                 Assert.Equal(keeps ? new[] { (x + 3, 0) } : new (int, int)[0], Cells(game));
+                if (keeps)
+                {
+                    // The pause lasts its time in play, not half of it: the screen drawing it does not count it down.
+                    float pause = Get<float>(game, "levelupTimer");
+                    var clock = System.Diagnostics.Stopwatch.StartNew();
+                    Until(() => (float)Field(game, "levelupTimer") <= 0);
+                    Assert.InRange(clock.ElapsedMilliseconds, pause * 0.85, double.MaxValue);
+                }
+                else
+                {
+                    // The pause ends while the blown-up blobs still fall: the new board (level 2: two rows) comes once they are gone.
+                    Assert.NotEmpty(Get<System.Collections.IList>(game, "particleList"));
+                    Set(game, "levelupTimer", 1f);
+                    Until(() => game.BoardArray.Cast<Gem>().Count(gem => gem != null) == 2 * 11, 200);
+                }
                 QuitThroughPauseMenu(game);
             }
         }
@@ -271,6 +286,9 @@ namespace Blobs.Tests
             Press(Keys.Enter); // n = 4: + (4 - 2) s
             Until(() => game.Score == 12);
             Assert.InRange(Get<float>(game, "timeLeft") - before, 1001, 2000); // less the frames of the shot
+
+            // The clock loses the whole frame time, also of a frame over a second long.
+            Assert.Equal(1500, Do(() => { float left = (float)Field(game, "timeLeft"); game.Update(new GameTime(TimeSpan.Zero, TimeSpan.FromMilliseconds(1500))); return left - (float)Field(game, "timeLeft"); }), 1);
 
             Set(game, "timeLeft", 500f);
             Until(() => game.GameOver, 120);

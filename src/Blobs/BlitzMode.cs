@@ -75,8 +75,7 @@ namespace Blobs
             {
                 if (panic)
                 {                    
-                    // Milliseconds is the whole-millisecond part of the frame time.
-                    panicTimer += gameTime.ElapsedGameTime.Milliseconds;
+                    panicTimer += (float)gameTime.ElapsedGameTime.TotalMilliseconds;
                     if (panicTimer >= panicInterval)
                     {
                         panicTimer = 0;
@@ -92,7 +91,7 @@ namespace Blobs
                 }
                 if (!frozen)
                 {
-                    timeLeft -= gameTime.ElapsedGameTime.Milliseconds;
+                    timeLeft -= (float)gameTime.ElapsedGameTime.TotalMilliseconds;
                     timeTextBox.FlashColour = Color.Red;
                     timeTextBox.Flash = false;
                     // Below 10 s the timer flashes and the beeps start. Going back above 10 s

@@ -921,6 +921,8 @@ namespace Blobs
 					SpawnStartBlobs ();
 					//Restart board
 				} else {
+					// Held above zero while particles fall, so the next call checks again.
+					levelupTimer = Math.Max (levelupTimer, 1);
 					return true;
 				}
 			}
@@ -1335,7 +1337,7 @@ namespace Blobs
 			}
 
 			//Levelup
-			if (LevelUpCoolDown (gameTime)) {
+			if (levelupTimer > 0) {
 				DrawLevelUp (spritebatch);
 			}
 		}

@@ -356,10 +356,11 @@ namespace Blobs
 			//if there is a glow option the glow is drawn first
 			if(glowRect.Width > 0)
 			{
-				color.A = aplhaColour.A;
+				Color glowColour = colour;
+				glowColour.A = aplhaColour.A;
 				
 				spriteBatch.Draw(texture, new Rectangle((int)(shockPos.X), (int)(shockPos.Y), gemWidth, gemHeight),
-					glowRect, colour);
+					glowRect, glowColour);
 			}
 			
 			// Shake takes priority over blink; with no shock sprite the normal sprite is drawn at

@@ -129,7 +129,7 @@ namespace Blobs
 					new Rectangle(0,
 								  borderWidth,
 								  borderWidth,
-								  borderWidth),
+								  texture.Height - borderWidth * 2),
 					color);
 		    spriteBatch.Draw(texture,
 					new Rectangle(rect.X + (rect.Width - borderWidth),
@@ -169,7 +169,7 @@ namespace Blobs
 					new Rectangle(texture.Width - borderWidth,
 								  borderWidth,
 								  borderWidth,
-								  borderWidth),
+								  texture.Height - borderWidth * 2),
 					color);
 		}
 
@@ -186,7 +186,7 @@ namespace Blobs
 				// from the first tenth, score in the last two. A 512 frame gives 51-pixel tenths.
 				int defaultWidth = frame.Width/10;
 				// Vertically centres ten rows of LineSpacing plus 10 pixels each.
-				int top = ((frame.Height - (10*font.LineSpacing + 10))/2) ;
+				int top = frame.Y + ((frame.Height - (10*font.LineSpacing + 10))/2) ;
 				int num = index;
 				
 				Vector2 titleMeasure = font.MeasureString(title);
@@ -198,7 +198,7 @@ namespace Blobs
 					font.DrawString(sptiteBatch, title, tempPos, 1, Color.White);
 					
 					top = (int)tempPos.Y + font.LineSpacing;
-					top = (frame.Height - top - (10*font.LineSpacing + 10))/2 ;
+					top += (frame.Bottom - top - (10*font.LineSpacing + 10))/2 ;
 				}
 				
 				if(mode!="")

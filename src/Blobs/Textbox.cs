@@ -201,6 +201,36 @@ namespace Blobs
 				int x = (int)position.X;
 				int y = (int)position.Y;
 				
+				// The flash timer advances once per frame, before any line is drawn, so every line
+				// shows the same colour and flashing lasts FlashTime whatever the number of lines.
+				if(flash)
+				{
+					flashTimeCounter += gameTime.ElapsedGameTime.Milliseconds;
+					// Colours swap every flashTimeIntervals ms; after flashTime ms (3000 / 500
+					// = 6 swaps by default) flashing stops and the counters reset.
+					if(flashTimeCounter >= flashTimeIntervals)
+					{
+						flashTimeElapsed += flashTimeCounter;
+						flashTimeCounter = 0;
+					
+						if(flashSate)
+						{
+							flashSate = false;
+						}
+						else
+						{
+							flashSate = true;
+						}
+					}
+					
+					if(flashTimeElapsed >= flashTime)
+					{
+						flash = false;
+						flashTimeElapsed = 0;
+						flashTimeCounter = 0;
+					}
+				}
+				
 				foreach(string str in txt)
 				{
 					// Left alignment keeps x at the box edge; Right leaves a 5-pixel margin.
@@ -221,26 +251,6 @@ namespace Blobs
 				
 					if(flash)
 					{
-						// The flash timer advances once per line, so text with several lines
-						// flashes faster and ends sooner than FlashTime.
-						flashTimeCounter += gameTime.ElapsedGameTime.Milliseconds;
-						// Colours swap every flashTimeIntervals ms; after flashTime ms (3000 / 500
-						// = 6 swaps by default) flashing stops and the counters reset.
-						if(flashTimeCounter >= flashTimeIntervals)
-						{
-							flashTimeElapsed += flashTimeCounter;
-							flashTimeCounter = 0;
-						
-							if(flashSate)
-							{
-								flashSate = false;
-							}
-							else
-							{
-								flashSate = true;
-							}
-						}
-						
 						//draw
 						if(flashSate)
 						{
@@ -249,12 +259,6 @@ namespace Blobs
 						else
 						{
 							font.DrawString(spriteBatch, str, new Vector2(x, y), 1, new Color(flashColour, alpha));
-						}
-						if(flashTimeElapsed >= flashTime)
-						{
-							flash = false;
-							flashTimeElapsed = 0;
-							flashTimeCounter = 0;
 						}
 					}
 					else
@@ -305,6 +309,34 @@ namespace Blobs
 				// LineHeight), while lines step down by half the spacing.
 				y = (rect.Center.Y) - ((int)font.MeasureString(text).Y/2);
 				
+				// The flash timer advances once per frame, before any line is drawn, so every line
+				// shows the same colour and flashing lasts FlashTime whatever the number of lines.
+				if(flash)
+				{
+					flashTimeCounter += gameTime.ElapsedGameTime.Milliseconds;
+					if(flashTimeCounter >= flashTimeIntervals)
+					{
+						flashTimeElapsed += flashTimeCounter;
+						flashTimeCounter = 0;
+					
+						if(flashSate)
+						{
+							flashSate = false;
+						}
+						else
+						{
+							flashSate = true;
+						}
+					}
+					
+					if(flashTimeElapsed >= flashTime)
+					{
+						flash = false;
+						flashTimeElapsed = 0;
+						flashTimeCounter = 0;
+					}
+				}
+				
 				foreach(string str in txt)
 				{
 					x = rect.X;
@@ -325,22 +357,6 @@ namespace Blobs
 				
 					if(flash)
 					{
-						flashTimeCounter += gameTime.ElapsedGameTime.Milliseconds;
-						if(flashTimeCounter >= flashTimeIntervals)
-						{
-							flashTimeElapsed += flashTimeCounter;
-							flashTimeCounter = 0;
-						
-							if(flashSate)
-							{
-								flashSate = false;
-							}
-							else
-							{
-								flashSate = true;
-							}
-						}
-						
 						//draw
 						if(flashSate)
 						{
@@ -349,12 +365,6 @@ namespace Blobs
 						else
 						{
 							font.DrawString(spriteBatch, str, new Vector2(x, y), 1, new Color(flashColour, alpha));
-						}
-						if(flashTimeElapsed >= flashTime)
-						{
-							flash = false;
-							flashTimeElapsed = 0;
-							flashTimeCounter = 0;
 						}
 					}
 					else
