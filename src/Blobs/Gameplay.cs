@@ -851,7 +851,7 @@ namespace Blobs
 				// Whole seconds left before the step, e.g. 3.4 s gives 3; when the value drops
 				// below it, a sound is queued for the next frame.
 				int prevCount = (int)(startCountDown / 1000);
-				startCountDown -= gameTime.ElapsedGameTime.Milliseconds;
+				startCountDown -= (float)gameTime.ElapsedGameTime.TotalMilliseconds;
 
 				if (playCountSound) {
 					// The last second plays the "go" sound instead of a count tick.
@@ -899,7 +899,7 @@ namespace Blobs
 		public bool PausedCoolDown (GameTime gameTime)
 		{
 			if (pauseTimer > 0) {
-				pauseTimer -= gameTime.ElapsedGameTime.Milliseconds;
+				pauseTimer -= (float)gameTime.ElapsedGameTime.TotalMilliseconds;
 				if (pauseTimer <= 0) {
 					pauseTimer = 0;
 				} else {
@@ -912,7 +912,7 @@ namespace Blobs
 		public bool LevelUpCoolDown (GameTime gameTime)
 		{
 			if (levelupTimer > 0) {
-				levelupTimer -= gameTime.ElapsedGameTime.Milliseconds;
+				levelupTimer -= (float)gameTime.ElapsedGameTime.TotalMilliseconds;
 
 				// The board is only refilled once the level-up delay is over and every particle
 				// from the cleared board has left the screen.
@@ -964,7 +964,7 @@ namespace Blobs
 				if (!frozen) {
 					//PowerUpCoolDown
 					if (powerUpSpawnTimer > 0) {
-						powerUpSpawnTimer -= gameTime.ElapsedGameTime.Milliseconds;
+						powerUpSpawnTimer -= (float)gameTime.ElapsedGameTime.TotalMilliseconds;
 						if (powerUpSpawnTimer <= 0) {
 							powerUpSpawned = false;
 						}
@@ -1004,7 +1004,7 @@ namespace Blobs
 
 			//Update the game over timer cooldown
 			if (gameOver) {
-				gameOverCoolDownTimer -= gameTime.ElapsedGameTime.Milliseconds;
+				gameOverCoolDownTimer -= (float)gameTime.ElapsedGameTime.TotalMilliseconds;
 				if (gameOverCoolDownTimer < 0) {
 					gameOverCoolDownTimer = 0;
 				}
@@ -1013,7 +1013,7 @@ namespace Blobs
 
 		protected void Frozen (GameTime gameTime)
 		{
-			tickSoundTimer += gameTime.ElapsedGameTime.Milliseconds;
+			tickSoundTimer += (float)gameTime.ElapsedGameTime.TotalMilliseconds;
 
 			if (tickSoundTimer >= tickSoundTimerInterval) {
 				tickSoundTimer = 0;
@@ -1025,7 +1025,7 @@ namespace Blobs
 				}
 			}
 
-			freezeTimer -= gameTime.ElapsedGameTime.Milliseconds;
+			freezeTimer -= (float)gameTime.ElapsedGameTime.TotalMilliseconds;
 
 			if (freezeTimer <= 0) {
 				

@@ -319,7 +319,7 @@ namespace Blobs
 		public void Draw(GameTime gameTime, SpriteBatch spriteBatch, Vector2 pos, Color colour)
 		{
 			// Counts down while drawing, so blink timing only advances for gems that are drawn.
-			blinkTimer -= gameTime.ElapsedGameTime.Milliseconds;
+			blinkTimer -= (float)gameTime.ElapsedGameTime.TotalMilliseconds;
 			
 			if(blinkTimer < 0)
 			{

@@ -205,7 +205,7 @@ namespace Blobs
 				// shows the same colour and flashing lasts FlashTime whatever the number of lines.
 				if(flash)
 				{
-					flashTimeCounter += gameTime.ElapsedGameTime.Milliseconds;
+					flashTimeCounter += (float)gameTime.ElapsedGameTime.TotalMilliseconds;
 					// Colours swap every flashTimeIntervals ms; after flashTime ms (3000 / 500
 					// = 6 swaps by default) flashing stops and the counters reset.
 					if(flashTimeCounter >= flashTimeIntervals)
@@ -313,7 +313,7 @@ namespace Blobs
 				// shows the same colour and flashing lasts FlashTime whatever the number of lines.
 				if(flash)
 				{
-					flashTimeCounter += gameTime.ElapsedGameTime.Milliseconds;
+					flashTimeCounter += (float)gameTime.ElapsedGameTime.TotalMilliseconds;
 					if(flashTimeCounter >= flashTimeIntervals)
 					{
 						flashTimeElapsed += flashTimeCounter;
