@@ -631,8 +631,8 @@ namespace Helper
                 scoreXML.WriteEndElement();
 
                 count += 1;
-                // SurvivalBlitzEasyGameID is 10, so this stops after the tenth row.
-                if (count >= SurvivalBlitzEasyGameID) break;
+                // Stops after the tenth row.
+                if (count >= 10) break;
             }
 
             count = 0;
@@ -645,7 +645,7 @@ namespace Helper
                 scoreXML.WriteEndElement();
 
                 count += 1;
-                if (count >= SurvivalBlitzEasyGameID) break;
+                if (count >= 10) break;
             }
 
             count = 0;
@@ -658,7 +658,7 @@ namespace Helper
                 scoreXML.WriteEndElement();
 
                 count += 1;
-                if (count >= SurvivalBlitzEasyGameID) break;
+                if (count >= 10) break;
             }
 
             count = 0;
@@ -671,7 +671,7 @@ namespace Helper
                 scoreXML.WriteEndElement();
 
                 count += 1;
-                if (count >= SurvivalBlitzEasyGameID) break;
+                if (count >= 10) break;
             }
 
             count = 0;
@@ -684,7 +684,7 @@ namespace Helper
                 scoreXML.WriteEndElement();
 
                 count += 1;
-                if (count >= SurvivalBlitzEasyGameID) break;
+                if (count >= 10) break;
             }
 
             count = 0;
@@ -697,7 +697,7 @@ namespace Helper
                 scoreXML.WriteEndElement();
 
                 count += 1;
-                if (count >= SurvivalBlitzEasyGameID) break;
+                if (count >= 10) break;
             }
 
             count = 0;
@@ -710,7 +710,7 @@ namespace Helper
                 scoreXML.WriteEndElement();
 
                 count += 1;
-                if (count >= SurvivalBlitzEasyGameID) break;
+                if (count >= 10) break;
             }
 
             count = 0;
@@ -723,7 +723,7 @@ namespace Helper
                 scoreXML.WriteEndElement();
 
                 count += 1;
-                if (count >= SurvivalBlitzEasyGameID) break;
+                if (count >= 10) break;
             }
 
             count = 0;
@@ -736,7 +736,7 @@ namespace Helper
                 scoreXML.WriteEndElement();
 
                 count += 1;
-                if (count >= SurvivalBlitzEasyGameID) break;
+                if (count >= 10) break;
             }
 
             count = 0;
@@ -749,7 +749,7 @@ namespace Helper
                 scoreXML.WriteEndElement();
 
                 count += 1;
-                if (count >= SurvivalBlitzEasyGameID) break;
+                if (count >= 10) break;
             }
 
             count = 0;
@@ -762,7 +762,7 @@ namespace Helper
                 scoreXML.WriteEndElement();
 
                 count += 1;
-                if (count >= SurvivalBlitzEasyGameID) break;
+                if (count >= 10) break;
             }
 
             count = 0;
@@ -775,7 +775,7 @@ namespace Helper
                 scoreXML.WriteEndElement();
 
                 count += 1;
-                if (count >= SurvivalBlitzEasyGameID) break;
+                if (count >= 10) break;
             }
 
             scoreXML.WriteEndElement();
