@@ -230,7 +230,7 @@ namespace Blobs
 				maxDrop = 700;
 				randomGemLimit = 3;
 				powerUpChance = 4;
-				gameModeID = 1;
+				gameModeID = (int)Blobs.GameModeID.Arcade_Easy;
 
 			} else if (diffuclty == Diffuclty.Medium) {
 				powerUpCoolDown = 11000;
@@ -239,7 +239,7 @@ namespace Blobs
 				maxDrop = 600;
 				randomGemLimit = 4;
 				powerUpChance = 3;
-				gameModeID = 2;
+				gameModeID = (int)Blobs.GameModeID.Arcade_Medium;
 			} else if (diffuclty == Diffuclty.Hard) {
 				powerUpCoolDown = 13000;
 				maxLevel = 15;
@@ -247,7 +247,7 @@ namespace Blobs
 				maxDrop = 500;
 				randomGemLimit = 4;
 				powerUpChance = 2;
-				gameModeID = 3;
+				gameModeID = (int)Blobs.GameModeID.Arcade_Hard;
 			}
 		}
 
@@ -1243,29 +1243,29 @@ namespace Blobs
 						String modeString = "";
 						// GameModeID values 1 to 12 map to mode names; any other value sends no
 						// mode text.
-						if (GameModeID == 1) {
+						if (GameModeID == (int)Blobs.GameModeID.Arcade_Easy) {
 							modeString = "Arcade (Easy)";
-						} else if (GameModeID == 2) {
+						} else if (GameModeID == (int)Blobs.GameModeID.Arcade_Medium) {
 							modeString = "Arcade (Medium)";
-						} else if (GameModeID == 3) {
+						} else if (GameModeID == (int)Blobs.GameModeID.Arcade_Hard) {
 							modeString = "Arcade (Hard)";
-						} else if (GameModeID == 4) {
+						} else if (GameModeID == (int)Blobs.GameModeID.Survival_Easy) {
 							modeString = "Survival (Easy)";
-						} else if (GameModeID == 5) {
+						} else if (GameModeID == (int)Blobs.GameModeID.Survival_Medium) {
 							modeString = "Survival (Medium)";
-						} else if (GameModeID == 6) {
+						} else if (GameModeID == (int)Blobs.GameModeID.Survival_Hard) {
 							modeString = "Survival (Hard)";
-						} else if (GameModeID == 7) {
+						} else if (GameModeID == (int)Blobs.GameModeID.Blitz_Easy) {
 							modeString = "Arcade Time Attack (Easy)";
-						} else if (GameModeID == 8) {
+						} else if (GameModeID == (int)Blobs.GameModeID.Blitz_Medium) {
 							modeString = "Arcade Time Attack (Medium)";
-						} else if (GameModeID == 9) {
+						} else if (GameModeID == (int)Blobs.GameModeID.Blitz_Hard) {
 							modeString = "Arcade Time Attack (Hard)";
-						} else if (GameModeID == 10) {
+						} else if (GameModeID == (int)Blobs.GameModeID.Blitz_Survival_Easy) {
 							modeString = "Survival Time Attack (Easy)";
-						} else if (GameModeID == 11) {
+						} else if (GameModeID == (int)Blobs.GameModeID.Blitz_Survival_Medium) {
 							modeString = "Survival Time Attack (Medium)";
-						} else if (GameModeID == 12) {
+						} else if (GameModeID == (int)Blobs.GameModeID.Blitz_Survival_Hard) {
 							modeString = "Survival Time Attack (Hard)";
 						}
 						

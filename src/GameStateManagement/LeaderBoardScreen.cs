@@ -206,9 +206,9 @@ namespace GameStateManagement
 				EasyScores = Global.arcadeEasyScores;
 				MediumScores = Global.arcadeMediumScores;
 				HardScores = Global.arcadeHardScores;
-				easyID = 1;
-				mediumID = 2;
-				hardID = 3;
+				easyID = Global.ArcadeEasyGameID;
+				mediumID = Global.ArcadeMediumGameID;
+				hardID = Global.ArcadeHardGameID;
 			}
 			else if(type==GameType.Survival)
 			{
@@ -216,9 +216,9 @@ namespace GameStateManagement
 				EasyScores = Global.survivalEasyScores;
 				MediumScores = Global.survivalMediumScores;
 				HardScores = Global.survivalHardScores;
-				easyID = 4;
-				mediumID = 5;
-				hardID = 6;
+				easyID = Global.SurvivalEasyGameID;
+				mediumID = Global.SurvivalMediumGameID;
+				hardID = Global.SurvivalHardGameID;
 			}
 			else if(type==GameType.Blitz)
 			{
@@ -226,9 +226,9 @@ namespace GameStateManagement
 				EasyScores = Global.blitzEasyScores;
 				MediumScores = Global.blitzMediumScores;
 				HardScores = Global.blitzHardScores;
-				easyID = 7;
-				mediumID = 8;
-				hardID = 9;
+				easyID = Global.BlitzEasyGameID;
+				mediumID = Global.BlitzMediumGameID;
+				hardID = Global.BlitzHardGameID;
 			}
 			else if(type==GameType.SurvivalBlitz)
 			{
@@ -236,9 +236,9 @@ namespace GameStateManagement
 				EasyScores = Global.survivalBlitzEasyScores;
 				MediumScores = Global.survivalBlitzMediumScores;
 				HardScores = Global.survivalBlitzHardScores;
-				easyID = 10;
-				mediumID = 11;
-				hardID = 12;
+				easyID = Global.SurvivalBlitzEasyGameID;
+				mediumID = Global.SurvivalBlitzMediumGameID;
+				hardID = Global.SurvivalBlitzHardGameID;
 			}
 			ScoreTable table = new ScoreTable(centerFrame, EasyScores,bg,ScreenManager.Font,title,"Easy (offline)");
 			tables.Add(table);
