@@ -259,7 +259,7 @@ namespace Blobs
 			boardArray = new Gem[arraySizeX, arraySizeY];
 			cursorX = 5;
 			cursorY = arraySizeY - 1;
-			lastDragPos = new Vector2 ((float)cursorX, (float)cursorY);
+			lastDragPos = new Vector2 (cursorX, cursorY);
 			startCountDown = 4000;
 			dropTimer = TimeSpan.Zero;
 			dropTime = startingDrop;

@@ -128,8 +128,8 @@ namespace GameStateManagement
             DrawString(heading,yPosition,viewportSize,font,batch, Color.Yellow * TransitionAlpha);
             yPosition += font.LineSpacing + 10;
 
-            string text2 = "Kevin Macleod - www.incompetech.com";
-            DrawString(text2, yPosition, viewportSize, font, batch, drawColour);
+            text = "Kevin Macleod - www.incompetech.com";
+            DrawString(text, yPosition, viewportSize, font, batch, drawColour);
             yPosition += font.LineSpacing + 10;
 
             heading = "Technology";

@@ -21,9 +21,7 @@ namespace GameStateManagement
         {
             lock (m_SyncObject)
             {
-                // The result of Contains is discarded; Remove removes only the first matching
-                // instance.
-                m_Actions.Contains (action);
+                // Remove removes only the first matching instance.
                 m_Actions.Remove (action);
             }
         }

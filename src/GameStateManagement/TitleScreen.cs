@@ -60,7 +60,7 @@ namespace GameStateManagement
 
             // The main title drops from just above the screen to rest below the blinking title,
             // ten units higher than the blinking title's scaled height.
-            Tweener tweener = new Tweener((float)-titleTexture.Height, (float)(blinkinTitleTexture.Height - 10) * scale, 2.5f, Bounce.EaseOut);
+            Tweener tweener = new Tweener(-titleTexture.Height, (blinkinTitleTexture.Height - 10) * scale, 2.5f, Bounce.EaseOut);
             tweener.PositionChanged += (float newPos) => { titlePosY = newPos; };
             tweener.Ended += () => { };
             tweenerList.Add(tweener);
@@ -133,11 +133,11 @@ namespace GameStateManagement
 
             // Centres each texture across the screen after scaling; for example a 600 wide texture
             // at scale 0.8 on a 960 wide screen gives x = 240.
-            float xPos = ((float)fullscreen.Width - ((float)blinkinTitleTexture.Width) * scale) / 2f;
+            float xPos = (fullscreen.Width - blinkinTitleTexture.Width * scale) / 2f;
             
             spriteBatch.Draw(blinkinTitleTexture, new Vector2(xPos, blinkinTitlePosY), null, Color.White, 0, Vector2.Zero, scale, SpriteEffects.None, 1f);
 
-            xPos = ((float)fullscreen.Width - ((float)titleTexture.Width) * scale) / 2f;
+            xPos = (fullscreen.Width - titleTexture.Width * scale) / 2f;
 
             spriteBatch.Draw(titleTexture, new Vector2(xPos, titlePosY), null, Color.White, 0, Vector2.Zero, scale, SpriteEffects.None, 1f);
 

@@ -86,8 +86,7 @@ namespace Helper
 
         public static float GetSFXVolume()
         {
-            float returnVal = SoundEffect.MasterVolume;
-            return returnVal;
+            return SoundEffect.MasterVolume;
         }
 
         private static Bgm gameBGM;

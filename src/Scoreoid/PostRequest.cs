@@ -55,7 +55,7 @@ namespace Scoreoid
                 
                 // Returns at once; the body is written and the response read in the callbacks, so
                 // success or failure is reported later through the events.
-                IAsyncResult r = (IAsyncResult)state.request.BeginGetRequestStream(new AsyncCallback(GetRequestStreamCallback), state);                
+                state.request.BeginGetRequestStream(new AsyncCallback(GetRequestStreamCallback), state);                
             }
             catch (Exception e)
             {                
@@ -93,14 +93,13 @@ namespace Scoreoid
                 }
 
                 // Return response
-                IAsyncResult r = (IAsyncResult)state.request.BeginGetResponse(new AsyncCallback(FinishWebRequest), state.request);                
+                state.request.BeginGetResponse(new AsyncCallback(FinishWebRequest), state.request);                
 
 
             }
             catch (Exception ex)
             {
-                string c = ex.ToString();
-                Console.WriteLine("POST ERROR " +c);
+                Console.WriteLine("POST ERROR " + ex);
                 if (RequestFailed != null)
                     RequestFailed(this, new PostEventArgs("Error", null));
             }

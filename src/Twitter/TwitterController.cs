@@ -140,9 +140,7 @@ namespace Twitter
                             BackgroundWorker bw = new BackgroundWorker ();
                             bw.DoWork += (bw_sender, bw_e) =>
                             {
-                                var accessToken = TwitterService.GetAccessToken(requestToken, text);
-
-                                bw_e.Result = accessToken;
+                                bw_e.Result = TwitterService.GetAccessToken(requestToken, text);
                             };
                             bw.RunWorkerCompleted += (bw_sender, bw_e) =>
                             {
@@ -205,8 +203,7 @@ namespace Twitter
                 BackgroundWorker bw = new BackgroundWorker ();
                 bw.DoWork += (bw_sender, bw_e) =>
                 {
-                    var requestToken = TwitterService.GetRequestToken ();
-                    bw_e.Result = requestToken;
+                    bw_e.Result = TwitterService.GetRequestToken ();
                 };
                 bw.RunWorkerCompleted += (bw_sender, bw_e) =>
                 {
