@@ -140,12 +140,12 @@ namespace GameStateManagement
 
             // Either callback closes the "Please Wait" alert stored in activityAlert, so that
             // field must still hold it when the reply arrives.
-            Scoreid.CreateNewPlayer(newName, newEmail, PlayerCreatedEntrySelected,NetwordFailed);
+            Scoreid.CreateNewPlayer(newName, newEmail, CreatePlayerSuccessful,NetwordFailed);
         }
         /// <summary>
         /// Called when the server has answered the request to create a new player.
         /// </summary>
-        void PlayerCreatedEntrySelected(object sender, PostEventArgs e)
+        void CreatePlayerSuccessful(object sender, PostEventArgs e)
         {
             activityAlert.ExitScreen();
             string result = e.result;

@@ -61,16 +61,14 @@ namespace GameStateManagement
                 optionsTexture = content.Load<Texture2D>("UI/MenuBtns/Options_Menu_Btn");
 
             // Create our menu entries.
-            TouchMenuEntry gameScoresMenuEntry = new TouchMenuEntry("");
-            gameScoresMenuEntry.Texture = gameTexture;
+            TouchMenuEntry playGameMenuEntry = new TouchMenuEntry("");
+            playGameMenuEntry.Texture = gameTexture;
 
             TouchMenuEntry optionsMenuEntry = new TouchMenuEntry("");
             optionsMenuEntry.Texture = optionsTexture;
 
-            TouchMenuEntry playGameMenuEntry = new TouchMenuEntry("");
-            // This entry shows the scores image and opens the scores screen, despite its variable
-            // name; the name and the texture do not match.
-            playGameMenuEntry.Texture = scoreTexture;
+            TouchMenuEntry scoresMenuEntry = new TouchMenuEntry("");
+            scoresMenuEntry.Texture = scoreTexture;
 
             TouchMenuEntry creditsMenuEntry = new TouchMenuEntry("");
             creditsMenuEntry.Texture = creditsTexture;
@@ -79,8 +77,8 @@ namespace GameStateManagement
             tutorialMenuEntry.Texture = tutorialTexture;
 
             // Hook up menu event handlers.
-            gameScoresMenuEntry.Selected += PlayGameMenuEntrySelected;
-            playGameMenuEntry.Selected += ScoreMenuEntrySelected;
+            playGameMenuEntry.Selected += PlayGameMenuEntrySelected;
+            scoresMenuEntry.Selected += ScoreMenuEntrySelected;
             optionsMenuEntry.Selected += OptionsMenuEntrySelected;
             creditsMenuEntry.Selected += CreditsMenuEntrySelected;
             tutorialMenuEntry.Selected += TutorialMenuEntrySelected;
@@ -92,8 +90,8 @@ namespace GameStateManagement
             List<TouchMenuEntry> row3 = new List<TouchMenuEntry>();
             List<TouchMenuEntry> row4 = new List<TouchMenuEntry>();
             List<TouchMenuEntry> row5 = new List<TouchMenuEntry>();
-            row1.Add(gameScoresMenuEntry);
-            row2.Add(playGameMenuEntry);
+            row1.Add(playGameMenuEntry);
+            row2.Add(scoresMenuEntry);
             row3.Add(optionsMenuEntry);
             row4.Add(tutorialMenuEntry);
             row5.Add(creditsMenuEntry);

@@ -99,10 +99,10 @@ namespace GameStateManagement
             sfxVolume.Texture = sfxTextures[(int)(Helper.SoundPlayer.GetSFXVolume() * 10)];
             musicVolume = new TouchMenuEntry(string.Empty);
             musicVolume.Texture = musicTextures[(int)(Helper.SoundPlayer.GetSFXVolume() * 10)];
-            SetMenuEntryText();
+            SetMenuEntryTextures();
            
-            TouchMenuEntry detailsGameMenuEntry = new TouchMenuEntry("");
-            detailsGameMenuEntry.Texture = deleteTexture;
+            TouchMenuEntry deleteScoresMenuEntry = new TouchMenuEntry("");
+            deleteScoresMenuEntry.Texture = deleteTexture;
 
             twitterGameMenuEntry = new TouchMenuEntry("");
             // The initial texture reflects the current sign-in state. Update keeps it in sync
@@ -118,7 +118,7 @@ namespace GameStateManagement
             sfxVolume.Selected += SfxVolumeSelected;
             musicVolume.Selected += MusicVolumeSelected;
 
-            detailsGameMenuEntry.Selected += DeleteScoresSelected;
+            deleteScoresMenuEntry.Selected += DeleteScoresSelected;
             // Back goes through OnCancel so the options are saved the same way as a hardware
             // cancel.
             backEntry.Selected += OnCancel;
@@ -137,7 +137,7 @@ namespace GameStateManagement
             firstOption.Add(sfxVolume);
             secondOption.Add(musicVolume);
             thirdOption.Add(twitterGameMenuEntry);
-            fourthOption.Add(detailsGameMenuEntry);
+            fourthOption.Add(deleteScoresMenuEntry);
             fifthOption.Add(backEntry);
 
             MenuEntries.Add(firstOption);
@@ -148,9 +148,9 @@ namespace GameStateManagement
         }
 
         /// <summary>
-        /// Despite the name, this only swaps the slider textures; the entries carry no text.
+        /// Swaps the slider textures to match the volumes; the entries carry no text.
         /// </summary>
-        private void SetMenuEntryText()
+        private void SetMenuEntryTextures()
         {
             // The cast truncates, so the volume must stay within 0..1 or the index falls outside
             // the 11-element arrays.
@@ -217,12 +217,12 @@ namespace GameStateManagement
 
                
             }
-            SetMenuEntryText();
+            SetMenuEntryTextures();
         }
         /// <summary>
         /// Event handler for when deleting the scores is confirmed.
         /// </summary>
-        void ConfirmExitMessageBoxAccepted(object sender, PlayerIndexEventArgs e)
+        void ConfirmDeleteMessageBoxAccepted(object sender, PlayerIndexEventArgs e)
         {
             // Scores are cleared in memory and then saved, so the deletion persists across
             // restarts.
@@ -243,7 +243,7 @@ namespace GameStateManagement
             alert.AcceptText = "Yes";
             alert.CancelText = "No";
             // Scores are deleted only if the player accepts. Cancelling leaves them untouched.
-            alert.Accepted += new EventHandler<PlayerIndexEventArgs>(ConfirmExitMessageBoxAccepted);
+            alert.Accepted += new EventHandler<PlayerIndexEventArgs>(ConfirmDeleteMessageBoxAccepted);
             // No is preselected, so an accidental confirm does not wipe scores.
             alert.YesSelected = false;
             this.ScreenManager.AddScreen(alert, e.PlayerIndex);
@@ -275,7 +275,7 @@ namespace GameStateManagement
 
               
             }
-            SetMenuEntryText();
+            SetMenuEntryTextures();
         }
         
 

@@ -53,8 +53,8 @@ namespace GameStateManagement
             if(survivalTimeTexture == null)
                 survivalTimeTexture = content.Load<Texture2D>("UI/MenuBtns/Survival_Time_Menu_Btn");
             // The entries use empty text because the button texture carries the label.
-            TouchMenuEntry objectMenuEntry = new TouchMenuEntry("");
-            objectMenuEntry.Texture = arcadeTexture;
+            TouchMenuEntry arcadeMenuEntry = new TouchMenuEntry("");
+            arcadeMenuEntry.Texture = arcadeTexture;
 
             TouchMenuEntry survivalMenuEntry = new TouchMenuEntry("");
             survivalMenuEntry.Texture = survivalTexture;
@@ -68,7 +68,7 @@ namespace GameStateManagement
             TouchMenuEntry backEntry = new TouchMenuEntry("");
             backEntry.Texture = backTexture;
 
-            objectMenuEntry.Selected += PlayGameMenuEntrySelected;
+            arcadeMenuEntry.Selected += ArcadeMenuEntrySelected;
             survivalMenuEntry.Selected += SurvivalMenuEntrySelected;
             arcadeTime.Selected += BlitzMenuEntrySelected;
             survivalTime.Selected += SurvivalBlitzMenuEntrySelected;
@@ -80,7 +80,7 @@ namespace GameStateManagement
             List<TouchMenuEntry> thirdOption = new List<TouchMenuEntry>();
             List<TouchMenuEntry> fourthOption = new List<TouchMenuEntry>();
             List<TouchMenuEntry> fifthOption = new List<TouchMenuEntry>();
-            firstOption.Add(objectMenuEntry);
+            firstOption.Add(arcadeMenuEntry);
             secondOption.Add(survivalMenuEntry);
             thirdOption.Add(arcadeTime);
             fourthOption.Add(survivalTime);
@@ -100,11 +100,11 @@ namespace GameStateManagement
         }
 
         /// <summary>
-        /// Play Game Menu Entry Selected
+        /// Arcade Menu Entry Selected
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        void PlayGameMenuEntrySelected(object sender, PlayerIndexEventArgs e)
+        void ArcadeMenuEntrySelected(object sender, PlayerIndexEventArgs e)
         {
             // The true argument is passed through to LoadingScreen.Load. The leaderboard is built
             // with the game mode whose scores it shows.
