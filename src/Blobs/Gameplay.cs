@@ -408,13 +408,13 @@ namespace Blobs
 		{
 			levelUpPosY = -levelUpTexture.Height;
 
-			Tweener t3 = new Tweener (-levelUpTexture.Height, view.Height / 2 - levelUpTexture.Height / 2, 1.5f, Bounce.EaseOut);
-			t3.PositionChanged += delegate(float newPos) {
+			Tweener tweener = new Tweener (-levelUpTexture.Height, view.Height / 2 - levelUpTexture.Height / 2, 1.5f, Bounce.EaseOut);
+			tweener.PositionChanged += delegate(float newPos) {
 				levelUpPosY = newPos;
 			};
-			t3.Ended += delegate() {
+			tweener.Ended += delegate() {
 			};
-			tweenerList.Add (t3);
+			tweenerList.Add (tweener);
 			levelupTimer = 5000;
 			score += level * 100;
 			staringScore = score;
@@ -824,8 +824,8 @@ namespace Blobs
 		{
 			// The menu item positions are worked out again on every tween step so they slide in
 			// together with the title.
-			Tweener t3 = new Tweener (-gameOverTexture.Height, view.Height / 2 - gameOverTexture.Height, 1.5f, Bounce.EaseOut);
-			t3.PositionChanged += delegate(float newPos) {
+			Tweener tweener = new Tweener (-gameOverTexture.Height, view.Height / 2 - gameOverTexture.Height, 1.5f, Bounce.EaseOut);
+			tweener.PositionChanged += delegate(float newPos) {
 				gameOverPos.Y = newPos;
 
 				float acc = gameOverPos.Y + exitGameTexture.Height + 10;
@@ -833,10 +833,10 @@ namespace Blobs
 				acc += twitterTexture.Height + 10;
 				exitPos = new Vector2 (view.Width / 2 - exitGameTexture.Width / 2, acc);
 			};
-			t3.Ended += delegate() {
+			tweener.Ended += delegate() {
 				gameOverOnScreen = true;
 			};
-			tweenerList.Add (t3);
+			tweenerList.Add (tweener);
 
 			gameOver = true;
 			gameOverCoolDownTimer = gameOverCoolDownTime;
@@ -1287,13 +1287,13 @@ namespace Blobs
 			spritebatch.Draw (background, new Rectangle (0, 0, view.Width, view.Height), Color.White);
 			spritebatch.Draw (gameboardTexture, new Rectangle ((int)boardPos.X, (int)boardPos.Y, boardTexWidth, boardTexHeight), Color.White);
 
-			foreach (Gem si in boardArray) {
-				if (si != null) {
+			foreach (Gem gem in boardArray) {
+				if (gem != null) {
 					Color color = Color.White;
 					if (frozen || gameOver) {
 						color = Color.Gray;
 					}
-					si.Draw (gameTime, spritebatch, boardPos, color);
+					gem.Draw (gameTime, spritebatch, boardPos, color);
 				}
 			}
 

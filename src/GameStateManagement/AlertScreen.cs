@@ -287,17 +287,17 @@ namespace GameStateManagement
                 yesRect = new Rectangle(alertSize.X + 5, alertSize.Bottom + 5, alertSize.Width - 10, 50);
             }
 
-            float pulsate = (float)gameTime.ElapsedGameTime.TotalSeconds * 4;
+            float fadeAmount = (float)gameTime.ElapsedGameTime.TotalSeconds * 4;
 
             // Ramps from 0 to 1 over 0.25 s (4 per second) and then stays at 1.
-            selectionFade = Math.Min(selectionFade + pulsate, 1);
+            selectionFade = Math.Min(selectionFade + fadeAmount, 1);
 
             double time = gameTime.TotalGameTime.TotalSeconds;
 
             // Ranges 0..2 with a period of about 1.05 s, so scale swings between 1 and 1.1.
-            float pulsate2 = (float)Math.Sin(time * 6) + 1;
+            float pulsate = (float)Math.Sin(time * 6) + 1;
 
-            float scale = 1 + pulsate2 * 0.05f * selectionFade;
+            float scale = 1 + pulsate * 0.05f * selectionFade;
 
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
             BitmapFont font = ScreenManager.Font;

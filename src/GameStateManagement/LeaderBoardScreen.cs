@@ -101,20 +101,20 @@ namespace GameStateManagement
 				int.TryParse(s.Attribute("difficulty").Value,out diffByte);
 				
 				DateTime? created = null;
-				DateTime date1 = DateTime.MinValue;
-				if (DateTime.TryParse(s.Attribute("created").Value, out date1))
-					created = date1;
+				DateTime date = DateTime.MinValue;
+				if (DateTime.TryParse(s.Attribute("created").Value, out date))
+					created = date;
 				
-				int s2 = 0;
+				int scoreValue = 0;
 				// A score that does not parse becomes 0 instead of dropping the entry.
-				int.TryParse(s.Attribute("score").Value,out s2);
+				int.TryParse(s.Attribute("score").Value,out scoreValue);
 				
 				Score scoreObj = new Score();
 				scoreObj.mode = diffByte;
 				scoreObj.name = username;
 				if (scoreObj.name.Length>Global.nameSizeLimit)
 					scoreObj.name = scoreObj.name.Substring(0,Global.nameSizeLimit);
-				scoreObj.score = s2;
+				scoreObj.score = scoreValue;
 				tableScores.Add(scoreObj);
 			}
 			table.loading = false;
