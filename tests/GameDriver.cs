@@ -40,6 +40,8 @@ namespace Blobs.Tests
                         MethodInfo main = typeof(GameStateManagementGame).Assembly.EntryPoint;
                         new Thread(() => main.Invoke(null, main.GetParameters().Length == 0 ? null : new object[] { new string[0] })) { IsBackground = true }.Start();
                         SpinWait.SpinUntil(() => GameStateManagementGame.Game?.Dispatcher != null, 30000);
+                        var game = GameStateManagementGame.Game;
+                        game.Dispatcher.BeginInvoke(() => game.Components.Add(new FrameCounter(game)));
                     }
                     return GameStateManagementGame.Game;
                 }
@@ -92,9 +94,21 @@ namespace Blobs.Tests
 
         public static void Do(Action action) { Do(() => { action(); return 0; }); }
 
+        /// <summary>Counts the game's updates, after the screens have read their input.</summary>
+        class FrameCounter : GameComponent
+        {
+            public static int Count;
+            public FrameCounter(Microsoft.Xna.Framework.Game game) : base(game) { }
+            public override void Update(GameTime gameTime) { Interlocked.Increment(ref Count); }
+        }
+
+        /// <summary>Lets that many updates of the game pass. Calls queued one after another can run in one update.</summary>
         public static void Frames(int count)
         {
-            for (int i = 0; i < count; i++) Do(() => { });
+            Do(() => { });
+            int until = Volatile.Read(ref FrameCounter.Count) + count;
+            if (!SpinWait.SpinUntil(() => Volatile.Read(ref FrameCounter.Count) >= until, 30000))
+                throw new TimeoutException("The game did not update.");
         }
 
         public static ScreenManager Manager { get { return Game.Components.OfType<ScreenManager>().First(); } }
@@ -198,6 +212,7 @@ namespace Blobs.Tests
                 var state = i == 0 ? TouchLocationState.Pressed : TouchLocationState.Moved;
                 Vector2 point = points[i];
                 Do(() => addTouch.Invoke(null, new object[] { 1, state, point, true }));
+                Frames(1);
             }
             Vector2 last = points[points.Length - 1];
             Do(() => addTouch.Invoke(null, new object[] { 1, TouchLocationState.Released, last, true }));
